@@ -278,7 +278,7 @@ namespace welreNia
                 // name.
                 try
                 {
-                    CurrentFolder = pst.CreatePredefinedFolder("Contacts" , StandardIpmFolder.Inbox);
+                    CurrentFolder = pst.CreatePredefinedFolder("Contacts" , StandardIpmFolder.Contacts);
                 }
                 catch
                 {

@@ -1,0 +1,10 @@
+namespace welreNia
+{
+    /// <summary>
+    /// Receives the progress texts that MBOXFileReader.MboxReader reports while it reads.
+    /// </summary>
+    public interface IProgressCallback
+    {
+        void SetText(string text);
+    }
+}
