@@ -9,8 +9,6 @@ namespace BrightIdeasSoftware
 {
     public class ObjectListView : ListView, ISupportInitialize
     {
-        private readonly ArrayList objects = new ArrayList();
-
         /// <summary>
         /// The bool property of each model object that gives its row's check box.
         /// </summary>
@@ -32,7 +30,15 @@ namespace BrightIdeasSoftware
         /// </summary>
         public IEnumerable Objects
         {
-            get { return objects.ToArray(); }
+            get
+            {
+                ArrayList models = new ArrayList();
+                foreach (OLVListItem item in Items)
+                {
+                    models.Add(item.RowObject);
+                }
+                return models;
+            }
         }
 
         public int SelectedIndex
@@ -87,19 +93,18 @@ namespace BrightIdeasSoftware
                     }
                 }
                 item.Checked = Aspect(model, CheckedAspectName) as bool? ?? false;
-                objects.Add(model);
                 Items.Add(item);
             }
         }
 
         public void UncheckObjects(IEnumerable modelObjects)
         {
-            foreach (object model in modelObjects)
+            ArrayList models = EnumerableToArray(modelObjects, true);
+            foreach (OLVListItem item in Items)
             {
-                int index = objects.IndexOf(model);
-                if (index >= 0)
+                if (models.Contains(item.RowObject))
                 {
-                    Items[index].Checked = false;
+                    item.Checked = false;
                 }
             }
         }
