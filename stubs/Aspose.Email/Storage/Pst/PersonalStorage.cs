@@ -122,14 +122,7 @@ namespace Aspose.Email.Storage.Pst
         /// </summary>
         public FolderInfo CreatePredefinedFolder(string name, StandardIpmFolder folder)
         {
-            foreach (FolderInfo existing in RootFolder.Folders)
-            {
-                if (existing.DisplayName == name)
-                {
-                    return existing;
-                }
-            }
-            return RootFolder.AddSubFolder(name, "IPF.Contact");
+            return RootFolder.Folders.Find(f => f.DisplayName == name) ?? RootFolder.AddSubFolder(name, "IPF.Contact");
         }
 
         private FolderInfo Find(string folderPath)
