@@ -160,7 +160,9 @@ namespace welreNia
                 {
                     using (FileStream stream = File.OpenRead(mboxPath))
                     {
-                        using (StreamReader streamReader = new StreamReader(stream, Encoding.Default, true, 1024))
+                        // Latin-1 turns each byte into one char and back, so the text of each
+                        // message keeps the bytes it has in the mailbox, whatever its charset.
+                        using (StreamReader streamReader = new StreamReader(stream, Encoding.GetEncoding(28591), true, 1024))
                         {
                             StringBuilder stringBuilder = new StringBuilder();
                             int index = 0;
@@ -197,7 +199,7 @@ namespace welreNia
                                             // "00000042.eml".
                                             string fileName = index.ToString("D8");
                                             string emlPath = PathCombine(outputFolder, fileName + ".eml");
-                                            File.WriteAllText(emlPath, contents);
+                                            File.WriteAllText(emlPath, contents, Encoding.GetEncoding(28591));
                                             result.Add(emlPath);
                                             index++;
                                             if (_callback != null)

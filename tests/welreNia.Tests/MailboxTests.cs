@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using welreNia;
 using Xunit;
 
@@ -77,6 +78,18 @@ namespace welreNia.Tests
                 Assert.StartsWith("From sender" + (i + 1) + "@example.com ", File.ReadAllText(files[i]));
             }
             Assert.Contains("Please wait - reading MBOX Messages : 4", progress.Texts);
+        }
+
+        [Fact]
+        public void MboxReader_KeepsTheBytesOfEightBitText()
+        {
+            Encoding latin1 = Encoding.GetEncoding(28591);
+            string mbox = Write("latin1.mbox", "");
+            File.WriteAllBytes(mbox, latin1.GetBytes(Message(1, "From: Ren\u00e9 <rene@example.com>\nContent-Type: text/plain; charset=iso-8859-1\n")));
+
+            List<string> files = new MBOXFileReader().MboxReader(mbox);
+
+            Assert.Contains("From: Ren\u00e9 <rene@example.com>", latin1.GetString(File.ReadAllBytes(files[0])));
         }
 
         [Fact]
