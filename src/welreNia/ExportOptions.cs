@@ -32,8 +32,8 @@ namespace welreNia
         /// </summary>
         public PersonalStorage pst;
         /// <summary>
-        /// The folder that contacts are added to. It is kept between runs of the dialog and is not
-        /// reset.
+        /// The folder that contacts are added to. CreatePST sets it for the store it opens, or
+        /// clears it when the Contacts folder cannot be made.
         /// </summary>
         FolderInfo CurrentFolder;
         /// <summary>
@@ -273,16 +273,16 @@ namespace welreNia
             if (PSTStoreName != "")
             {
                 pst.Store.ChangeDisplayName(PSTStoreName);//optional, New PST File with specified name
-                // If this throws, CurrentFolder keeps its previous value. When that value is null,
-                // the caller falls back to AddFolder, which finds or creates "Contacts" by display
-                // name.
+                // If this throws, CurrentFolder is cleared, so that no folder of an earlier store
+                // is used, and the caller falls back to AddFolder, which finds or creates
+                // "Contacts" by display name.
                 try
                 {
                     CurrentFolder = pst.CreatePredefinedFolder("Contacts" , StandardIpmFolder.Contacts);
                 }
                 catch
                 {
-
+                    CurrentFolder = null;
                 }
             }
             return pst;
@@ -327,44 +327,50 @@ namespace welreNia
                         prstatus.Text = "Please wait Conversion process will be started";
                         prstatus.Refresh();
                     }
-                    foreach (EmailContact _emailcontact in _emailContactList)
+                    try
                     {
-                        msgtemp = new MapiContact(_emailcontact.Name , _emailcontact.Email);
-                        if (msgtemp != null)
+                        foreach (EmailContact _emailcontact in _emailContactList)
                         {
-                            CurrentFolder.AddMapiMessageItem(msgtemp);
-                        }
-
-                        if (button3.InvokeRequired)
-                        {  // The UI thread is not the same as the one that created the control
-                            button3.Invoke((MethodInvoker)delegate
+                            msgtemp = new MapiContact(_emailcontact.Name , _emailcontact.Email);
+                            if (msgtemp != null)
                             {
-                                // call the method on the UI thread  
+                                CurrentFolder.AddMapiMessageItem(msgtemp);
+                            }
+
+                            if (button3.InvokeRequired)
+                            {  // The UI thread is not the same as the one that created the control
+                                button3.Invoke((MethodInvoker)delegate
+                                {
+                                    // call the method on the UI thread  
+                                    progressBar1.Value = row;
+                                    // When Email is null, only the progress bar moves and the status
+                                    // text keeps its previous value.
+                                    if (_emailcontact.Email != null)
+                                    {
+                                        prstatus.Text = "Add Contact Items : " + "(" + row.ToString() + "/" + counter.ToString() + ")" + " - " + _emailcontact.Email;
+                                        prstatus.Refresh();
+                                    }
+
+                                });
+                            }
+                            else
+                            {
                                 progressBar1.Value = row;
-                                // When Email is null, only the progress bar moves and the status
-                                // text keeps its previous value.
                                 if (_emailcontact.Email != null)
                                 {
                                     prstatus.Text = "Add Contact Items : " + "(" + row.ToString() + "/" + counter.ToString() + ")" + " - " + _emailcontact.Email;
                                     prstatus.Refresh();
                                 }
-
-                            });
-                        }
-                        else
-                        {
-                            progressBar1.Value = row;
-                            if (_emailcontact.Email != null)
-                            {
-                                prstatus.Text = "Add Contact Items : " + "(" + row.ToString() + "/" + counter.ToString() + ")" + " - " + _emailcontact.Email;
-                                prstatus.Refresh();
                             }
+                            row++;
                         }
-                        row++;
                     }
-                    // Must come after the last item is added. Disposing the store closes the PST
-                    // file so it can be opened elsewhere.
-                    ReleaseStore();
+                    finally
+                    {
+                        // Runs after the last item is added, or when adding one fails. Disposing the
+                        // store closes the PST file so it can be opened elsewhere.
+                        ReleaseStore();
+                    }
                 }
                 else if (export_mode == "msg")
                 {
