@@ -128,7 +128,9 @@ namespace welreNia
                 panel2.Enabled = false;
                 button1.Enabled = false;
                 bw = new BackgroundWorker();
+                bw.WorkerSupportsCancellation = true;
                 bw.DoWork += ExportEmailContact;
+                bw.RunWorkerCompleted += ExportEmailContact_Completed;
                 bw.RunWorkerAsync();
                 // The worker's progress updates use Control.Invoke, which waits for the UI thread
                 // to run them. This loop keeps pumping messages with DoEvents and polls every 50
@@ -147,6 +149,16 @@ namespace welreNia
             {
             }
 
+        }
+        /// <summary>
+        /// Reports the error that ended the export, unless Cancel ended it and closed the window.
+        /// </summary>
+        private void ExportEmailContact_Completed(object sender , RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null && !abort_process)
+            {
+                MessageBox.Show(e.Error.GetBaseException().Message , "!Notification");
+            }
         }
         /// <summary>
         /// Walks folderPath one segment at a time from the root of prStore. It descends into a

@@ -22,6 +22,8 @@ namespace welreNia.Tests
             new EmailContact { Name = "Bob Jones", Email = "bob@example.org" },
         };
 
+        static readonly FieldInfo DestinationPath = typeof(ExportOptions).GetField("destinationPath", BindingFlags.NonPublic | BindingFlags.Instance);
+
         static T Find<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true).Single();
@@ -30,17 +32,28 @@ namespace welreNia.Tests
         /// <summary>
         /// Shows the window with the contacts, sets the folder as Browse does, ticks the row of the
         /// format, then presses Start Save Now as many times as asked. loaded sees the list before
-        /// the tick, ticked after it. Returns the folder.
+        /// the tick, ticked after it. Message boxes are closed as they open (under Mono every
+        /// export ends with Process.Start's error) and their texts go to messages. Returns the folder.
         /// </summary>
-        static string Export(string format, int starts = 1, Action<ObjectListView> loaded = null, Action<ObjectListView> ticked = null)
+        static string Export(string format, int starts = 1, Action<ObjectListView> loaded = null, Action<ObjectListView> ticked = null, List<string> messages = null)
         {
             string folder = Path.Combine(Path.GetTempPath(), "welreNia-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             using (ExportOptions form = new ExportOptions { _emailContactList = Contacts })
+            using (Timer boxes = new Timer { Interval = 50 })
             {
+                boxes.Tick += (sender, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(open => open != form).ToArray())
+                    {
+                        messages?.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                        box.Close();
+                    }
+                };
+                boxes.Start();
                 form.Show();
                 Application.DoEvents();
-                typeof(ExportOptions).GetField("destinationPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, folder);
+                DestinationPath.SetValue(form, folder);
                 ObjectListView list = Find<ObjectListView>(form, "fastObjectListView1");
                 loaded?.Invoke(list);
                 list.Items.Cast<ListViewItem>().Single(item => item.Text == format).Checked = true;
@@ -116,6 +129,37 @@ namespace welreNia.Tests
 
             Assert.Contains("<tr><td>1</td><td>Lee, Ann &amp; Co</td><td>ann@example.net</td></tr>", text);
             Assert.Contains("<tr><td>2</td><td>Bob Jones</td><td>bob@example.org</td></tr>", text);
+        }
+
+        [Fact]
+        public void Export_AWriteFailureIsReported()
+        {
+            List<string> messages = new List<string>();
+            string folder = Export("CSV", ticked: list => Directory.Delete((string)DestinationPath.GetValue(list.FindForm())), messages: messages);
+
+            Assert.Contains(messages, text => text.Contains(Path.Combine(folder, "extracted-email-contact-list.csv")));
+        }
+
+        [Fact]
+        public void Export_CancelWhileRunningClosesTheWindowWithoutAnError()
+        {
+            bool closed = false;
+            List<string> messages = new List<string>();
+            Export("CSV", ticked: list =>
+            {
+                Form form = list.FindForm();
+                Find<Label>(form, "prstatus").TextChanged += (sender, e) =>
+                {
+                    if (!closed && ((Label)sender).Text.StartsWith("Add Contact Items"))
+                    {
+                        Find<Button>(form, "button3").PerformClick();
+                        closed = form.IsDisposed;
+                    }
+                };
+            }, messages: messages);
+
+            Assert.True(closed);
+            Assert.Empty(messages);
         }
 
         [Fact]
