@@ -33,7 +33,8 @@ namespace welreNia.Tests
         /// Shows the window with the contacts, sets the folder as Browse does, ticks the row of the
         /// format, then presses Start Save Now as many times as asked. loaded sees the list before
         /// the tick, ticked after it. Message boxes are closed as they open (under Mono every
-        /// export ends with Process.Start's error) and their texts go to messages. Returns the folder.
+        /// export ends with Process.Start's error) and their texts go to messages. Returns the
+        /// folder.
         /// </summary>
         static string Export(string format, int starts = 1, Action<ObjectListView> loaded = null, Action<ObjectListView> ticked = null, List<string> messages = null)
         {
