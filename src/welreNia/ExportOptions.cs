@@ -78,7 +78,7 @@ namespace welreNia
         /// Fills the option list. PST is the only row created checked, and SelectedIndex 0 selects
         /// it, so the default selection agrees with export_mode.
         /// </summary>
-        private void RemoveDuplicateItems_Load(object sender , EventArgs e)
+        private void ExportOptions_Load(object sender , EventArgs e)
         {
             //------------select option----------
             ExportDataOption exportDataOption = new ExportDataOption();
@@ -1067,7 +1067,7 @@ namespace welreNia
             this.Name = "ExportOptions";
             this.StartPosition = FormStartPosition.CenterParent;
             this.Text = "Export Options";
-            this.Load += new EventHandler(this.RemoveDuplicateItems_Load);
+            this.Load += new EventHandler(this.ExportOptions_Load);
             this.panel2.ResumeLayout(false);
             this.panel2.PerformLayout();
             this.statusStrip1.ResumeLayout(false);
