@@ -201,18 +201,18 @@ namespace welreNia
                     try
                     {
                         IEnumerable<FolderInfo> folders = masterfolder.EnumerateFolders();
-                        bool folder_not_exists = false;
+                        bool folder_exists = false;
                         // There is no break, so when several children share the name, the last one
                         // enumerated is used.
                         foreach (FolderInfo fi in folders)
                         {
                             if (fi.DisplayName == subdir)
                             {
-                                folder_not_exists = true;
+                                folder_exists = true;
                                 masterfolder = fi;
                             }
                         }
-                        if (folder_not_exists == false)
+                        if (folder_exists == false)
                         {
                             // With no type given, the class is inferred from the first segment
                             // that has to be created. Once set, that class is kept for every
