@@ -574,8 +574,7 @@ namespace welreNia
                             // the progress still moves past it.
                             try
                             {
-                                MapiContact msgtemp = null;
-                                msgtemp = new MapiContact(_emailcontact.Name , _emailcontact.Email);
+                                MapiContact msgtemp = new MapiContact(_emailcontact.Name , _emailcontact.Email);
                                 if (msgtemp != null)
                                 {
                                     // Each contact is saved as vCard to a temporary file, read
